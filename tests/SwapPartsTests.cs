@@ -23,6 +23,7 @@ namespace Tests
     {
         readonly Dictionary<string, ObjectId> entities = Program.OpenSampleDrawing();
         readonly List<string> before;
+        readonly TextWriter stdout = Console.Out;
         readonly StringWriter output = new StringWriter();
         EventHandler idle;
         Exception failure;
@@ -37,7 +38,7 @@ namespace Tests
         public void Dispose()
         {
             Application.Idle -= idle;
-            Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+            Console.SetOut(stdout);
         }
 
         /// <summary>
