@@ -49,19 +49,17 @@ namespace Autodesk.Civil.DatabaseServices
     /// </summary>
     public abstract class Part : Entity
     {
+        ObjectId familyId, sizeId;
+
         protected Part(string name, ObjectId familyId, ObjectId sizeId) : base(name)
         {
-            PartFamilyId = familyId;
-            PartSizeId = sizeId;
+            this.familyId = familyId;
+            this.sizeId = sizeId;
         }
 
-        public ObjectId PartFamilyId { get; private set; }
+        public string PartFamilyName => ((PartFamily)ObjectId.Database.Get(familyId)).Name;
 
-        public ObjectId PartSizeId { get; private set; }
-
-        public string PartFamilyName => ((PartFamily)ObjectId.Database.Get(PartFamilyId)).Name;
-
-        public string PartSizeName => ((PartSize)ObjectId.Database.Get(PartSizeId)).Name;
+        public string PartSizeName => ((PartSize)ObjectId.Database.Get(sizeId)).Name;
 
         /// <summary>
         /// Gives the part a family of its own domain and a size of that family, or throws.
@@ -73,8 +71,8 @@ namespace Autodesk.Civil.DatabaseServices
                 throw new HostException("The part family " + family.Name + " is of another domain");
             if (!family.SizeIds.Contains(sizeId))
                 throw new HostException("The part size is not of the family " + family.Name);
-            PartFamilyId = familyId;
-            PartSizeId = sizeId;
+            this.familyId = familyId;
+            this.sizeId = sizeId;
         }
     }
 
