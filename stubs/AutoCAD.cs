@@ -68,6 +68,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public Database Database { get; }
 
         public Editor Editor { get; }
+
+        /// <summary>
+        /// Closes the drawing without saving it; its database starts no more transactions.
+        /// </summary>
+        public void CloseAndDiscard() { Database.Closed = true; }
     }
 }
 
@@ -150,6 +155,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         internal PartsListCollection PartsLists { get; }
 
+        internal bool Closed { get; set; }
+
         internal IEnumerable<DBObject> Objects => objects;
 
         /// <summary>
@@ -181,6 +188,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Transaction StartTransaction()
         {
+            if (Database.Closed)
+                throw new Runtime.Exception("The drawing is closed");
             open.Push(new Transaction(this));
             return open.Peek();
         }

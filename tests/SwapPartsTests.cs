@@ -39,6 +39,7 @@ namespace Tests
         {
             Application.Idle -= idle;
             Console.SetOut(stdout);
+            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.CloseAndDiscard();
         }
 
         /// <summary>
@@ -212,11 +213,13 @@ namespace Tests
         }
 
         [Fact]
-        public void GetPartList_NamesEveryPartsListOfTheActiveDrawing_Sorted()
+        public void GetPartList_NamesEveryPartsListOfTheActiveDrawing_Sorted_AlsoAfterTheFirstDrawingIsClosed()
         {
             Assert.Equal(new[] { "Sanitary", "Standard" }, SwapPartsForm.GetPartList());
 
+            Autodesk.AutoCAD.ApplicationServices.Document first = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
             Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Add();
+            first.CloseAndDiscard();
             CivilApplication.ActiveDocument.Styles.PartsListSet.Add("Storm");
             CivilApplication.ActiveDocument.Styles.PartsListSet.Add("Roads");
             Assert.Equal(new[] { "Roads", "Storm" }, SwapPartsForm.GetPartList());

@@ -95,8 +95,8 @@ namespace BelvaFen
         [CommandMethod("SwapParts")]
         public void SwapParts()
         {
-            // The outer handlers show only a message box, so failures from GetBaseObjects or the
-            // COM connection end the command without details in the command line.
+            // The outer handlers show the error's message in a message box; failures from
+            // GetBaseObjects or the COM connection end the command there.
             try
             {
                 //Getting C3D/Autocad main objects
@@ -275,11 +275,11 @@ namespace BelvaFen
             }
             catch(Autodesk.AutoCAD.Runtime.Exception e)
             {
-                MessageBox.Show("Secondary Try Catch");
+                MessageBox.Show(e.Message);
             }
             catch (System.Exception e)
             {
-                MessageBox.Show("Primary Try Catch");
+                MessageBox.Show(e.Message);
             }
             finally
             {
@@ -484,7 +484,8 @@ namespace BelvaFen
             }
             catch (System.Exception ex)
             {
-                // Errors are swallowed without a message, and the caller only gets null.
+                // The error is written to the command line, and the caller only gets null.
+                g_ed.WriteMessage("Error: " + ex.Message);
                 return null;
             }
 
@@ -555,6 +556,7 @@ namespace BelvaFen
             }
             catch (System.Exception ex)
             {
+                g_ed.WriteMessage("Error: " + ex.Message);
                 return null;
             }
             return sPipePartFamily;
@@ -623,7 +625,8 @@ namespace BelvaFen
             }
             catch (System.Exception ex)
             {
-                // Errors are swallowed and reported only as null.
+                // The error is written to the command line and reported to the caller as null.
+                g_ed.WriteMessage("Error: " + ex.Message);
                 return null;
             }
             return sStructurePartFamily;

@@ -10,12 +10,11 @@ namespace BelvaFen
     public partial class SwapPartsForm : Form
     {
         /// <summary>
-        /// Static fields are set once, on first use of the class, so they keep the document that
-        /// was active then even if the user later switches drawings.
+        /// Read on each use, so they follow the document that is active when the form opens.
         /// </summary>
-        private static readonly DocumentCollection docCol = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager;
-        private static readonly Document doc = docCol.MdiActiveDocument;
-        private static readonly TransactionManager tm = doc.Database.TransactionManager;
+        private static DocumentCollection docCol { get { return Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager; } }
+        private static Document doc { get { return docCol.MdiActiveDocument; } }
+        private static TransactionManager tm { get { return doc.Database.TransactionManager; } }
         
         public SwapPartsForm()
         {
