@@ -9,7 +9,7 @@ using Autodesk.Civil.DatabaseServices.Styles;
 
 using Autodesk.AutoCAD.DatabaseServices;
 using applicationServices = Autodesk.AutoCAD.ApplicationServices.Application;
-using apLicationServicesCore = Autodesk.AutoCAD.ApplicationServices.Core;
+using applicationServicesCore = Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.AutoCAD.EditorInput;
 
 using System.Windows.Forms;
@@ -384,21 +384,21 @@ namespace BelvaFen
                 // GetStructureSizes, which returns null in that case.
                 sPipeSizes = pipeSizes;
             }
-            catch (Autodesk.Civil.CivilException r)
+            catch (Autodesk.Civil.CivilException ex)
             {
                 // Each error is written to the command line and returns null, so callers treat
                 // null as an error or as having no selection.
-                g_ed.WriteMessage("Error: " + r.Message);
+                g_ed.WriteMessage("Error: " + ex.Message);
                 return null;
             }
-            catch (Autodesk.AutoCAD.Runtime.Exception ars)
+            catch (Autodesk.AutoCAD.Runtime.Exception ex)
             {
-                g_ed.WriteMessage("Error: " + ars.Message);
+                g_ed.WriteMessage("Error: " + ex.Message);
                 return null;
             }
-            catch (System.Exception es)
+            catch (System.Exception ex)
             {
-                g_ed.WriteMessage("Error: " + es.Message);
+                g_ed.WriteMessage("Error: " + ex.Message);
                 return null;
             }
 
