@@ -304,7 +304,7 @@ namespace BelvaFen
             g_ed = g_doc.Editor;
             // The collection is later indexed by g_sPartListName in SwapParts, so that name must
             // already exist in the collection.
-            g_oPartsLists = (Autodesk.Civil.DatabaseServices.Styles.PartsListCollection)g_oDocument.Styles.PartsListSet;
+            g_oPartsLists = g_oDocument.Styles.PartsListSet;
 
             // Always returns true; failures come out as exceptions instead.
             return true;
